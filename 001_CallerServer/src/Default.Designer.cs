@@ -857,6 +857,7 @@ namespace CallerServer
             this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.最近来电ToolStripMenuItem});
             this.contextMenuStrip1.Name = "contextMenuStrip1";
+            this.contextMenuStrip1.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStrip1_Opening);
             this.contextMenuStrip1.Size = new System.Drawing.Size(140, 26);
             // 
             // 最近来电ToolStripMenuItem

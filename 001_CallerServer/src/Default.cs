@@ -14,6 +14,9 @@ using System.Net.Sockets;
 using System.Threading;
 using Microsoft.Win32;
 using CallerServer.CallerAPI;
+using CallerClient;
+using IDb = CallerClient.DbFactory;
+using db = CallerClient.DataAccess;
 
 namespace CallerServer
 {
@@ -63,6 +66,7 @@ namespace CallerServer
                 IDb.DBType = DatabaseType.SqlServer;
             }
             InitializeComponent();
+            l.notifyIcon1.MouseDoubleClick += new MouseEventHandler(notifyIcon1_MouseDoubleClick);
             //不检查跨线程安全警告
             Control.CheckForIllegalCrossThreadCalls = false;
             l.Owner = this;
@@ -898,7 +902,7 @@ namespace CallerServer
             btnStop.Enabled = true;
             btnStart.Enabled = false;
             tbxNetState.Text = "运行中";
-            l.notifyIcon1.Icon = CallerServer.Properties.Resources.logo;
+            l.notifyIcon1.Icon = CallerClient.Properties.Resources.logo;
             //使线程能运行
             btnStopState = false;
 
@@ -935,7 +939,7 @@ namespace CallerServer
             btnStop.Enabled = false;
             btnStart.Enabled = true;
             tbxNetState.Text = "已停止";
-            l.notifyIcon1.Icon = CallerServer.Properties.Resources.logo2;
+            l.notifyIcon1.Icon = CallerClient.Properties.Resources.logo2;
             users.Clear();
         }
         #endregion
@@ -1148,7 +1152,7 @@ namespace CallerServer
             timerRestart.Stop();
             if (Restart)
             {
-                if (restartTime.Second == 6)
+                if (DateTime.Now.Second == 6)
                 {
                     try
                     {

@@ -316,4 +316,32 @@ namespace CallerClient
             }
         }
     }
+
+    /// <summary>
+    /// 数据库类型
+    /// </summary>
+    public enum DatabaseType
+    {
+        Access,
+        SqlServer
+    }
+
+    /// <summary>
+    /// 与数据库无关的字段类型，由GetOleDbType和GetSqlDbType转换
+    /// </summary>
+    public enum dbType
+    {
+        Int,
+        BigInt,
+        Float,
+        VarChar,
+        NVarChar,
+        DateTime,
+        Bit,
+        Image,
+        VarBinary,
+        Decimal,
+        Money,
+        SmallMoney
+    }
 }

@@ -17,6 +17,7 @@ using CallerClient.Properties;
 using System.Collections;
 using System.Security.Cryptography;
 using System.Linq;
+using CallerServer;
 
 namespace CallerClient
 {
@@ -163,6 +164,24 @@ namespace CallerClient
         /// 硬件类型
         /// </summary>
         public static Hardware CurrentHardware = Hardware.BL_UM03A;
+
+        /// <summary>
+        /// 是否录音，录音文件压缩格式，自动增益，回音抵消
+        /// </summary>
+        public static bool RecSound = true, Agcenable = false, Echoenable = false;
+        public static int Recformat = 0;
+        /// <summary>
+        /// 线路名称，格式：线路序号$名称|线路序号$名称
+        /// </summary>
+        public static string ChannelNames = "";
+        /// <summary>
+        /// 登录失败时服务器返回的错误代码及其说明
+        /// </summary>
+        public static System.Collections.Generic.Dictionary<int, string> ErrorList = new System.Collections.Generic.Dictionary<int, string>
+        {
+            { -1, "学校编号不存在。" },
+            { -2, "密码错误。" }
+        };
 
         /// <summary>
         /// 根据索引获取当前硬件类型
@@ -359,5 +378,16 @@ namespace CallerClient
             SMS.Msg = "";
             ReturnOK = flag;
         }
+    }
+
+    /// <summary>
+    /// 硬件类型
+    /// </summary>
+    public enum Hardware
+    {
+        BL_UM03A,
+        KN_JT560,
+        Nokia2690,
+        Other
     }
 }
