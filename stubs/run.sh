@@ -3,6 +3,7 @@
 # Server stand-in (sqlserver/), the management web service (webservice/, served by webhost/), the
 # telephone device fed from bin/line-events.txt, explorer.exe on PATH, and Xvfb when there is no
 # display. Arguments go to the program (e.g. -r). Builds the program first when it isn't built.
+# bin/CallerServer is the Mono runtime under the program's name (see CallerServer.csproj).
 set -e
 top=$(cd "$(dirname "$0")/.." && pwd)
 cd "$top"
@@ -22,4 +23,4 @@ touch bin/line-events.txt
 export BRI_FEED="$top/bin/line-events.txt" BRI_LINES="${BRI_LINES:-2}"
 export PATH="$top/stubs:$PATH" MONO_IOMAP=all
 sleep 2
-mono bin/CallerServer.exe "$@"
+exec bin/CallerServer bin/CallerServer.exe "$@"

@@ -31,6 +31,8 @@ public class StandIns
     public void Start()
     {
         Ui.Reload();
+        // Mono may still deliver a mouse move to a window of a form an earlier test closed
+        Application.ThreadException += (s, e) => Console.WriteLine("UI: " + e.Exception.Message);
         File.Delete(App + "CallerDB.sqlite");
         Run("python3", "stubs/sqlserver/tds_server.py --port 14331 --db " + App + "CallerDB.sqlite --schema 002_CallerClient/src/CallerDB.sql", null);
         Run("cp", "-r stubs/webservice " + Web, null).WaitForExit();
@@ -99,18 +101,18 @@ public static class Ui
         OnForm = null;
         Environment.SetEnvironmentVariable("BRI_LINES", lines.ToString());
         SetSetting("ChannelNames", channelNames);
-        if (timer == null)
-        {
-            timer = new System.Windows.Forms.Timer();
-            timer.Interval = 50;
-            timer.Tick += Tick;
-            timer.Start();
-        }
+        if (timer != null)
+            timer.Dispose();
+        timer = new System.Windows.Forms.Timer();
+        timer.Interval = 50;
+        timer.Tick += Tick;
+        timer.Start();
     }
 
     static void Tick(object sender, EventArgs e)
     {
         Form[] forms = Application.OpenForms.Cast<Form>().ToArray();
+        if (Environment.GetEnvironmentVariable("DEBUG_UI") != null) Console.WriteLine("tick " + string.Join(",", forms.Select(x => x.GetType().Name + ":" + x.Visible + ":" + x.Tag + ":" + x.DialogResult).ToArray()));
         foreach (Form f in forms)
         {
             if (f.GetType().Name == "MessageBoxForm")
@@ -122,13 +124,15 @@ public static class Ui
             }
             else if (f is Login)
             {
-                if (!f.Visible || forms.Any(o => o.GetType().Name == "MessageBoxForm")) continue;
+                if (!f.Visible || f.Tag != null || forms.Any(o => o.GetType().Name == "MessageBoxForm")) continue;
                 Find<TextBox>(f, "tbxUserName").Text = LoginAs[0];
                 Find<TextBox>(f, "tbxPassword").Text = LoginAs[1];
                 if (LoginAs[2] != null) Find<TextBox>(f, "tbxServiceUrl").Text = LoginAs[2];
                 // a refused login is answered rightly the next time
                 LoginAs = new string[] { "1001", "123456", LoginAs[2] };
-                Click(f, "btnOK");
+                // clicked after this tick: a message box opened inside a tick would stop the timer
+                f.Tag = "clicked";
+                f.BeginInvoke((MethodInvoker)delegate { f.Tag = null; Click(f, "btnOK"); });
             }
             else if (OnForm != null)
                 OnForm(f);
@@ -140,9 +144,14 @@ public static class Ui
         return (T)form.Controls.Find(name, true)[0];
     }
 
+    /// <summary>Clicks a button, first showing the tab it is on, as a user does.</summary>
     public static void Click(Control form, string button)
     {
-        Find<Button>(form, button).PerformClick();
+        Button b = Find<Button>(form, button);
+        for (Control c = b.Parent; c != null; c = c.Parent)
+            if (c is TabPage)
+                ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+        b.PerformClick();
     }
 
     /// <summary>Makes the main window as Program.Main does and shows it; the login is answered.</summary>

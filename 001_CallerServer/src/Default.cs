@@ -557,8 +557,9 @@ namespace CallerServer
             #region 最小化启动
             if (Config.AutoRun)
             {
-                WindowState = FormWindowState.Minimized;
+                // ShowInTaskbar first: changing it on a minimized window makes Mono wait for a map that never comes
                 ShowInTaskbar = false;
+                WindowState = FormWindowState.Minimized;
             }
             #endregion
             //绑定
