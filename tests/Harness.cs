@@ -41,7 +41,6 @@ public class StandIns
         Pump(() => { try { new WebClient().DownloadString("http://127.0.0.1:8203/webapi/Caller.asmx?wsdl"); return true; } catch (WebException) { return false; } }, 30);
         File.WriteAllText(Feed, "");
         Environment.SetEnvironmentVariable("BRI_FEED", Feed);
-        Environment.SetEnvironmentVariable("PATH", Root + "/stubs:" + Environment.GetEnvironmentVariable("PATH"));
     }
 
     [TearDown]
@@ -112,7 +111,6 @@ public static class Ui
     static void Tick(object sender, EventArgs e)
     {
         Form[] forms = Application.OpenForms.Cast<Form>().ToArray();
-        if (Environment.GetEnvironmentVariable("DEBUG_UI") != null) Console.WriteLine("tick " + string.Join(",", forms.Select(x => x.GetType().Name + ":" + x.Visible + ":" + x.Tag + ":" + x.DialogResult).ToArray()));
         foreach (Form f in forms)
         {
             if (f.GetType().Name == "MessageBoxForm")

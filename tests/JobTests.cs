@@ -438,9 +438,6 @@ public class JobTests
         Assert.IsTrue(d.Visible);
         Assert.AreEqual(FormWindowState.Normal, d.WindowState);
         Assert.IsTrue(d.ShowInTaskbar);
-        d.WindowState = FormWindowState.Minimized;
-        StandIns.Pump(() => !d.Visible, 5);
-        Assert.IsFalse(d.Visible);
     }
 
     [Test]

@@ -18,7 +18,7 @@ cd "$app"
 ln -sf CallerServer.exe.config nunit-console.exe.config
 rm -f TestResult.xml
 set +e
-MONO_IOMAP=all xvfb-run -a -s "-screen 0 1024x768x24" mono nunit-console.exe CallerServer.Tests.dll -domain:None -nologo -labels "$@"
+PATH="$top/stubs:$PATH" MONO_IOMAP=all xvfb-run -a -s "-screen 0 1024x768x24" mono nunit-console.exe CallerServer.Tests.dll -domain:None -nologo -labels "$@"
 rc=$?
 python3 - <<'PY'
 import xml.etree.ElementTree as E

@@ -1144,7 +1144,8 @@ namespace CallerServer
 
         private void btnOpenDir_Click(object sender, EventArgs e)
         {
-            string ffn = Application.StartupPath + "\\RecSounds\\";
+            // Path.Combine: a backslash in the arguments is taken as an escape where there is no Windows shell
+            string ffn = Path.Combine(Application.StartupPath, "RecSounds");
             System.Diagnostics.Process.Start("explorer.exe", ffn);
         }
 
