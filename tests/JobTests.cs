@@ -294,7 +294,7 @@ public class JobTests
         history.SelectedItems.Clear();
         menu.Show(history, 5, 5);
         Assert.IsFalse(menu.Visible, "no menu without a selection");
-        history.Items[0].Selected = true;
+        history.Items.Cast<ListViewItem>().First(i => i.SubItems[2].Text == "02166668888").Selected = true;
         menu.Show(history, 5, 5);
         Assert.IsTrue(menu.Visible);
         string title = null;

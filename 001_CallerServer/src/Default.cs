@@ -74,6 +74,14 @@ namespace CallerServer
             {
                 Environment.Exit(0);
             }
+            // 在窗口创建前设置：Mono在窗体载入时改变这两项会重建窗口
+            #region 最小化启动
+            if (Config.AutoRun)
+            {
+                WindowState = FormWindowState.Minimized;
+                ShowInTaskbar = false;
+            }
+            #endregion
         }
 
         #region 数据处理
@@ -554,14 +562,6 @@ namespace CallerServer
             {
                 MessageBox.Show("登录云帆培训管理软件失败。\r\n原因：" + ex.Message);
             }
-            #region 最小化启动
-            if (Config.AutoRun)
-            {
-                // ShowInTaskbar first: changing it on a minimized window makes Mono wait for a map that never comes
-                ShowInTaskbar = false;
-                WindowState = FormWindowState.Minimized;
-            }
-            #endregion
             //绑定
             Bind();
             #region 网络设置
