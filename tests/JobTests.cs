@@ -34,6 +34,13 @@ public class JobTests
         return d;
     }
 
+    /// <summary>Starts the program as its executable does, through Program.Main.</summary>
+    static void Main(params string[] args)
+    {
+        typeof(Default).Assembly.GetType("CallerClient.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
+            .Invoke(null, new object[] { args });
+    }
+
     static string Text(Default d, string name)
     {
         return Ui.Find<Control>(d, name).Text;
@@ -68,8 +75,7 @@ public class JobTests
             icon = f.Icon != null;
             Application.Exit();
         };
-        typeof(Default).Assembly.GetType("CallerClient.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
-            .Invoke(null, new object[] { new string[0] });
+        Main();
         Assert.Contains("请输入学校编号、密码和服务器地址。", Ui.Messages, "an empty field is refused");
         Assert.AreEqual(new string[] { "来电显示", "录音设置", "网络设置", "历史记录", "状态" }, tabs);
         Assert.AreEqual(2, lines);
@@ -92,8 +98,7 @@ public class JobTests
         };
         try
         {
-            typeof(Default).Assembly.GetType("CallerClient.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { new string[] { "-r" } });
+            Main("-r");
         }
         finally
         {
