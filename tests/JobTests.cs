@@ -51,10 +51,16 @@ public class JobTests
     {
         foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
             if (f is Default && Ui.Find<Button>(f, "btnStop").Enabled)
-                typeof(Default).GetMethod("btnStop_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+                StopListener((Default)f);
         if (Application.OpenForms.Count > 0)
             Ui.Exit(null);
         Ui.SetSetting("Net", "0");
+    }
+
+    /// <summary>Stops the listener as 停止 does; its thread would keep the test run from ending.</summary>
+    static void StopListener(Default d)
+    {
+        typeof(Default).GetMethod("btnStop_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { null, EventArgs.Empty });
     }
 
     [Test]
@@ -392,6 +398,7 @@ public class JobTests
         Ui.Click(d, "btnStart");
         Ui.Find<TextBox>(d, "tbxHost").Text = "";
         Ui.Exit(d);
+        StopListener(d);
         CloseForms();
         Ui.SetSetting("Net", "1");
         Assert.AreEqual("3", Config_("Recformat"));
