@@ -25,14 +25,15 @@ public class StandIns
     public static string Root = Path.GetFullPath(Path.Combine(App, "../../.."));
     public static string Web = Path.Combine(App, "web");
     public static string Feed = Path.Combine(App, "line-events.txt");
+    public static string Shipped;
     static List<Process> started = new List<Process>();
 
     [SetUp]
     public void Start()
     {
         Ui.Reload();
-        // Mono may still deliver a mouse move to a window of a form an earlier test closed
-        Application.ThreadException += (s, e) => Console.WriteLine("UI: " + e.Exception.Message);
+        Shipped = File.ReadAllText(App + "CallerServer.exe.config");
+        Application.ThreadException += (s, e) => Ui.Errors.Add(e.Exception.ToString());
         File.Delete(App + "CallerDB.sqlite");
         Run("python3", "stubs/sqlserver/tds_server.py --port 14331 --db " + App + "CallerDB.sqlite --schema 002_CallerClient/src/CallerDB.sql", null);
         Run("cp", "-r stubs/webservice " + Web, null).WaitForExit();
@@ -89,6 +90,7 @@ public static class Ui
     public static DialogResult Answer = DialogResult.OK;
     public static List<string> Messages = new List<string>();
     public static Action<Form> OnForm;
+    public static List<string> Errors = new List<string>();
     static System.Windows.Forms.Timer timer;
 
     /// <summary>Starts answering the login and message boxes, and resets what tests set.</summary>
@@ -168,6 +170,14 @@ public static class Ui
         Application.Exit();
         // the quit message that Exit leaves would end the next dialog: a loop of its own takes it
         Application.Run(new ApplicationContext());
+    }
+
+    /// <summary>Puts back the settings the program ships with and forgets earlier exceptions.</summary>
+    public static void Fresh()
+    {
+        File.WriteAllText(StandIns.App + "CallerServer.exe.config", StandIns.Shipped);
+        Reload();
+        Errors.Clear();
     }
 
     public static void SetSetting(string key, string value)

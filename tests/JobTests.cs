@@ -46,6 +46,12 @@ public class JobTests
         return Ui.Find<Control>(d, name).Text;
     }
 
+    [SetUp]
+    public void Fresh()
+    {
+        Ui.Fresh();
+    }
+
     [TearDown]
     public void CloseForms()
     {
@@ -54,7 +60,7 @@ public class JobTests
                 StopListener((Default)f);
         if (Application.OpenForms.Count > 0)
             Ui.Exit(null);
-        Ui.SetSetting("Net", "0");
+        Assert.IsEmpty(Ui.Errors, "exceptions on the UI thread");
     }
 
     /// <summary>Stops the listener as 停止 does; its thread would keep the test run from ending.</summary>
@@ -400,7 +406,7 @@ public class JobTests
         Ui.Exit(d);
         StopListener(d);
         CloseForms();
-        Ui.SetSetting("Net", "1");
+        Assert.AreEqual("1", Config_("Net"));
         Assert.AreEqual("3", Config_("Recformat"));
         Assert.AreEqual("1", Config_("Echoenable"));
         Assert.AreEqual("1", Config_("Agcenable"));
@@ -415,9 +421,6 @@ public class JobTests
         Assert.AreEqual("运行中", Text(d, "tbxNetState"));
         Assert.IsTrue(StandIns.Pump(() => StandIns.Listening(2016), 5));
         Ui.Click(d, "btnStop");
-        foreach (string key in new string[] { "Recformat", "Echoenable", "Agcenable" })
-            Ui.SetSetting(key, "0");
-        Ui.SetSetting("Port", "2014");
     }
 
     [Test]

@@ -11,6 +11,12 @@ using NUnit.Framework;
 [TestFixture]
 public class ProcessTests
 {
+    [SetUp]
+    public void Fresh()
+    {
+        Ui.Fresh();
+    }
+
     static Process Program(string dir)
     {
         ProcessStartInfo info = new ProcessStartInfo(dir + "CallerServer", "CallerServer.exe") { UseShellExecute = false, WorkingDirectory = dir };
@@ -83,6 +89,7 @@ public class ProcessTests
         Directory.CreateDirectory(dir);
         foreach (string file in new string[] { "CallerServer", "CallerServer.exe", "CallerServer.exe.config", "libUser32.so", "libuser32.so" })
             File.Copy(StandIns.App + file, dir + file);
+        File.WriteAllText(dir + "CallerServer.exe.config", File.ReadAllText(dir + "CallerServer.exe.config").Replace("\"2014\"", "\"2018\""));
         string update = StandIns.Web + "/webapi/update/";
         byte[] published = File.ReadAllBytes(StandIns.App + "CallerServer.exe");
         Array.Resize(ref published, published.Length + 16);
@@ -95,6 +102,8 @@ public class ProcessTests
             WaitForWindow("for YF4");
             Xdotool("key ctrl+Tab");
             Xdotool("key ctrl+Tab");
+            Xdotool("key alt+r");
+            Assert.IsTrue(StandIns.Pump(() => StandIns.Listening(2018), 10), "运行 on the port set before the update");
             Xdotool("key alt+u");
             Assert.IsTrue(p.WaitForExit(30000), "the old copy ends");
             Assert.AreEqual(published, File.ReadAllBytes(dir + "CallerServer.exe"));
@@ -102,6 +111,12 @@ public class ProcessTests
             LogIn();
             WaitForWindow("for YF4");
             Assert.IsTrue(StandIns.Pump(() => !File.Exists(dir + "~CallerServer.exe"), 20), "the new copy runs and removes the old file");
+            Xdotool("key ctrl+Tab");
+            Xdotool("key ctrl+Tab");
+            Xdotool("key alt+r");
+            Assert.IsTrue(StandIns.Pump(() => StandIns.Listening(2018), 10), "the new copy got through its start and shows the port saved before the update");
+            StandIns.Pump(() => false, 5);
+            Assert.IsTrue(StandIns.Listening(2018), "the new copy keeps running");
         }
         finally
         {
