@@ -33,7 +33,17 @@ public class StandIns
     {
         Ui.Reload();
         Shipped = File.ReadAllText(App + "CallerServer.exe.config");
-        Application.ThreadException += (s, e) => Ui.Errors.Add(e.Exception.ToString());
+        Application.ThreadException += (s, e) => Ui.Fault(e.Exception);
+        // an exception that no one catches on another thread ends the process when this handler
+        // returns: it is kept for the test in which it happened, and its thread waits for the end
+        ManualResetEvent exiting = new ManualResetEvent(false);
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => exiting.Set();
+        AppDomain.CurrentDomain.UnhandledException += (s, e) =>
+        {
+            Ui.Fault(e.ExceptionObject);
+            Thread.CurrentThread.IsBackground = true;
+            exiting.WaitOne();
+        };
         File.Delete(App + "CallerDB.sqlite");
         Run("python3", "stubs/sqlserver/tds_server.py --port 14331 --db " + App + "CallerDB.sqlite --schema 002_CallerClient/src/CallerDB.sql", null);
         Run("cp", "-r stubs/webservice " + Web, null).WaitForExit();
@@ -91,6 +101,7 @@ public static class Ui
     public static List<string> Messages = new List<string>();
     public static Action<Form> OnForm;
     public static List<string> Errors = new List<string>();
+    public static string Test;
     static System.Windows.Forms.Timer timer;
 
     /// <summary>Starts answering the login and message boxes, and resets what tests set.</summary>
@@ -172,12 +183,30 @@ public static class Ui
         Application.Run(new ApplicationContext());
     }
 
-    /// <summary>Puts back the settings the program ships with and forgets earlier exceptions.</summary>
+    /// <summary>Puts back the settings the program ships with; fails on exceptions that came after the last check.</summary>
     public static void Fresh()
     {
         File.WriteAllText(StandIns.App + "CallerServer.exe.config", StandIns.Shipped);
         Reload();
-        Errors.Clear();
+        Test = TestContext.CurrentContext.Test.Name;
+        CheckErrors();
+    }
+
+    public static void Fault(object exception)
+    {
+        lock (Errors) Errors.Add(Test + ": " + exception);
+    }
+
+    /// <summary>Fails on the exceptions that no one caught on the program's threads, each named with its test.</summary>
+    public static void CheckErrors()
+    {
+        string[] errors;
+        lock (Errors)
+        {
+            errors = Errors.ToArray();
+            Errors.Clear();
+        }
+        Assert.IsEmpty(errors, "exceptions that no one caught");
     }
 
     public static void SetSetting(string key, string value)

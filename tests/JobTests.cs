@@ -60,7 +60,7 @@ public class JobTests
                 StopListener((Default)f);
         if (Application.OpenForms.Count > 0)
             Ui.Exit(null);
-        Assert.IsEmpty(Ui.Errors, "exceptions on the UI thread");
+        Ui.CheckErrors();
     }
 
     /// <summary>Stops the listener as 停止 does; its thread would keep the test run from ending.</summary>
@@ -280,12 +280,17 @@ public class JobTests
         StringAssert.StartsWith("正式客户（王小明-王建国（父亲），顾问:李娜【】）", decode(messages[3].Split(';')[1].Substring("msg:".Length)));
         client.Close();
 
+        // 停止 and 运行 again and again: the program stays up and listens only while running
+        for (int i = 0; i < 20; i++)
+        {
+            Ui.Click(d, "btnStop");
+            Assert.AreEqual("已停止", Text(d, "tbxNetState"));
+            Assert.IsTrue(StandIns.Pump(() => !StandIns.Listening(2015), 5));
+            Ui.Click(d, "btnStart");
+            Assert.IsTrue(StandIns.Pump(() => StandIns.Listening(2015), 5));
+        }
         Ui.Click(d, "btnStop");
-        Assert.AreEqual("已停止", Text(d, "tbxNetState"));
-        Assert.IsTrue(StandIns.Pump(() => !StandIns.Listening(2015), 5));
-        Ui.Click(d, "btnStart");
-        Assert.IsTrue(StandIns.Pump(() => StandIns.Listening(2015), 5));
-        Ui.Click(d, "btnStop");
+        StandIns.Pump(() => false, 0.5);
     }
 
     [Test]
