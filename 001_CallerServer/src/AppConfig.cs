@@ -1,7 +1,5 @@
 /*
- * Edits the appSettings of a .config file: SetAppSettingsNode sets a key (adding it when it is
- * missing) and falls back to the given default when the value is empty; Save writes the file.
- * The running program reads its own settings only at start, so changes take effect then.
+ * 修改.config文件的appSettings；程序只在启动时读取配置，改动在下次启动时生效
  */
 using System.Xml;
 

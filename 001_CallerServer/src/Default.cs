@@ -914,6 +914,18 @@ namespace CallerServer
             btnStopState = true;//使监听线程停止工作
             try
             {
+                if (host.IsAlive)
+                {
+                    host.Abort();//结束主线程
+                }
+                host = null;
+            }
+            catch
+            {
+                host = null;
+            }
+            try
+            {
                 if (socket != null)
                 {
                     if (socket.IsBound)
@@ -924,18 +936,6 @@ namespace CallerServer
             }
             catch
             {
-            }
-            try
-            {
-                if (host.IsAlive)
-                {
-                    host.Abort();//结束主线程
-                }
-                host = null;
-            }
-            catch
-            {
-                host = null;
             }
             btnStop.Enabled = false;
             btnStart.Enabled = true;
@@ -1144,7 +1144,7 @@ namespace CallerServer
 
         private void btnOpenDir_Click(object sender, EventArgs e)
         {
-            // Path.Combine: a backslash in the arguments is taken as an escape where there is no Windows shell
+            // 用Path.Combine：没有Windows外壳时参数中的反斜杠会被当作转义符
             string ffn = Path.Combine(Application.StartupPath, "RecSounds");
             System.Diagnostics.Process.Start("explorer.exe", ffn);
         }

@@ -1,7 +1,5 @@
 /*
- * The login dialog shown before the main window: school number, password and the address of the
- * management service (prefilled from the settings). OK with every field filled hands them to
- * Config; Cancel ends the program. It also owns the tray icon that the main window uses.
+ * 登录窗口：学校编号、密码和服务地址，确定后存入Config，取消则退出程序；主窗口用的托盘图标也在这里
  */
 using System;
 using System.Windows.Forms;

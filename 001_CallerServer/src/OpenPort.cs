@@ -1,7 +1,3 @@
-/*
- * Opens a port in the current profile of the firewall through its COM types (NetFwTypeLib): the
- * manager and the open-port objects are made through their coclass names.
- */
 using NetFwTypeLib;
 
 namespace CallerServer

@@ -1,4 +1,4 @@
--- CallerDB schema and lookup data (SQL Server script; batches separated by GO).
+-- CallerDB的表结构和归属地数据（SQL Server脚本，以GO分批）
 CREATE TABLE CallLog (
     ID INTEGER IDENTITY(1,1) NOT NULL PRIMARY KEY,
     TelNumber nvarchar(50) NOT NULL,

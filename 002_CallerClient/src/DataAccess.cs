@@ -1,7 +1,5 @@
 /*
- * Reads and writes the call log and looks up where a number is from. Every call goes through
- * DbFactory, so the same code runs on Access or SQL Server as DbFactory.DBType says, with the
- * connection string named CallerDB in the app config. Values always go in as parameters.
+ * 来电记录的读写和号码归属地查询；经DbFactory按DBType在Access或SQL Server上运行，连接字符串为CallerDB，值都以参数传入
  */
 using System;
 using System.Configuration;
