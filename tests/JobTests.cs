@@ -290,7 +290,6 @@ public class JobTests
             Assert.IsTrue(StandIns.Pump(() => StandIns.Listening(2015), 5));
         }
         Ui.Click(d, "btnStop");
-        StandIns.Pump(() => false, 0.5);
     }
 
     [Test]
