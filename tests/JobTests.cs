@@ -7,6 +7,7 @@ using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
@@ -196,6 +197,16 @@ public class JobTests
         Assert.AreEqual("广东 - 深圳 区号：0755【通道1】", Text(d, "labSource"));
         Assert.AreEqual("新客户", Text(d, "labUserType"));
         Assert.AreEqual("", Text(d, "tbxClientName"));
+
+        // two lines ring in the same moment: each call is logged with its own number, place and client
+        Ui.Ring("1 CALLERID 13800138000", "2 CALLERID 02166668888");
+        Assert.IsTrue(StandIns.Pump(() => history.Items.Count == before + 5, 20));
+        DataRow[] mobile = DataAccess.GetCallLog("13800138000").Rows.Cast<DataRow>().ToArray();
+        DataRow[] tel = DataAccess.GetCallLog("02166668888").Rows.Cast<DataRow>().ToArray();
+        Assert.AreEqual(2, mobile.Length);
+        Assert.AreEqual(2, tel.Length);
+        Assert.IsTrue(mobile.All(r => (string)r["Source"] == "北京 移动【通道1】" && (string)r["ClientName"] == "王小明-王建国（父亲）"));
+        Assert.IsTrue(tel.All(r => (string)r["Source"] == "上海 - 上海 区号：021【后门】" && (string)r["ClientName"] == "陈静-陈女士"));
     }
 
     [Test]
@@ -290,6 +301,21 @@ public class JobTests
             Assert.IsTrue(StandIns.Pump(() => StandIns.Listening(2015), 5));
         }
         Ui.Click(d, "btnStop");
+
+        // a port that another program holds: the failure is shown and the listener is stopped
+        TcpListener busy = new TcpListener(IPAddress.Any, 2019);
+        busy.Start();
+        try
+        {
+            Ui.Find<TextBox>(d, "tbxPort").Text = "2019";
+            Ui.Click(d, "btnStart");
+            Assert.IsTrue(StandIns.Pump(() => Text(d, "tbxNetState") == "已停止", 10));
+            StringAssert.StartsWith("启动监听失败：", Ui.Messages.Last());
+        }
+        finally
+        {
+            busy.Stop();
+        }
     }
 
     [Test]
@@ -408,8 +434,10 @@ public class JobTests
         Ui.Click(d, "btnStart");
         Ui.Find<TextBox>(d, "tbxHost").Text = "";
         Ui.Exit(d);
+        bool background = ((System.Threading.Thread)Ui.Field(d, "host")).IsBackground;
         StopListener(d);
         CloseForms();
+        Assert.IsTrue(background, "the listener does not keep the ended program alive");
         Assert.AreEqual("1", Config_("Net"));
         Assert.AreEqual("3", Config_("Recformat"));
         Assert.AreEqual("1", Config_("Echoenable"));

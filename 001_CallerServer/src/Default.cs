@@ -181,7 +181,7 @@ namespace CallerServer
                             {
                                 pre = int.Parse(num.Code.Substring(0, 3));
                             } 
-                            else
+                            else if (num.Code.Length >= 4)
                             {
                                 pre = int.Parse(num.Code.Substring(0, 4));
                             }
@@ -220,9 +220,8 @@ namespace CallerServer
             Send("from:" + EncodeBase64("utf-8", labSource.Text) + "$");
             if (cbxToShow.Checked)
                 ShowForm(this);
-            //开启线程以查询客户信息
-            Thread thrd = new Thread(new ThreadStart(GetClientInfo));
-            thrd.Start();
+            //在界面线程上查询客户信息：下一个来电不会在查询中途改写号码和控件
+            GetClientInfo();
         }
 
         /// <summary>
@@ -499,21 +498,28 @@ namespace CallerServer
             catch
             {
             }
-            if (GetRun())
+            //非管理员不能写入Run键：启动不因此失败
+            try
             {
-                cbxAutoRun.Checked = true;
+                if (GetRun())
+                {
+                    cbxAutoRun.Checked = true;
+                }
+                else
+                {
+                    cbxAutoRun.Checked = false;
+                }
+                if (cbxAutoRun.Checked)
+                {
+                    RegRun();
+                }
+                else
+                {
+                    DeleteRun();
+                }
             }
-            else
+            catch
             {
-                cbxAutoRun.Checked = false;
-            }
-            if (cbxAutoRun.Checked)
-            {
-                RegRun();
-            }
-            else
-            {
-                DeleteRun();
             }
             try
             {
@@ -679,7 +685,7 @@ namespace CallerServer
         {
             bool IsRun = false;
             RegistryKey LocalMachine = Registry.LocalMachine;
-            RegistryKey Run = LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+            RegistryKey Run = LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", false);
             if (Run == null)
             {
                 Run = LocalMachine.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
@@ -829,20 +835,38 @@ namespace CallerServer
         /// </summary>
         private void Host()
         {
-            IPEndPoint ip = new IPEndPoint(IPAddress.Any, int.Parse(tbxPort.Text));//创建IPEndPoint对象作为服务器的地址
-            socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp); //创建Socket对象
-            socket.Bind(ip); //绑定地址
-            while (true)
+            try
             {
-                Application.DoEvents();
-                if (!btnStopState) //监听状态
+                IPEndPoint ip = new IPEndPoint(IPAddress.Any, int.Parse(tbxPort.Text));//创建IPEndPoint对象作为服务器的地址
+                socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp); //创建Socket对象
+                socket.Bind(ip); //绑定地址
+                while (true)
                 {
-                    socket.Listen(10);   //开始侦听
-                    Socket connSocket = socket.Accept(); //连接网络
-                    if (connSocket != null)  //当网络连接成功时
+                    Application.DoEvents();
+                    if (!btnStopState) //监听状态
                     {
-                        users.Add(connSocket);
+                        socket.Listen(10);   //开始侦听
+                        Socket connSocket = socket.Accept(); //连接网络
+                        if (connSocket != null)  //当网络连接成功时
+                        {
+                            lock (users)
+                            {
+                                users.Add(connSocket);
+                            }
+                        }
                     }
+                }
+            }
+            catch (SocketException ex)
+            {
+                //端口被占用等（不是停止时关闭的监听）：提示并回到停止状态
+                if (host == Thread.CurrentThread)
+                {
+                    BeginInvoke(new MethodInvoker(delegate
+                    {
+                        MessageBox.Show("启动监听失败：" + ex.Message);
+                        btnStop_Click(btnStop, EventArgs.Empty);
+                    }));
                 }
             }
         }
@@ -850,27 +874,31 @@ namespace CallerServer
         private void Send(string msg)
         {
             List<Socket> delete = new List<Socket>();
-            foreach (Socket user in users)
+            lock (users)
             {
-                try
+                foreach (Socket user in users)
                 {
-                    if (user != null)
+                    try
                     {
-                        byte[] sendStr = Encoding.UTF8.GetBytes(msg);//转为byte
-                        user.Send(sendStr, sendStr.Length, SocketFlags.None);
+                        if (user != null)
+                        {
+                            byte[] sendStr = Encoding.UTF8.GetBytes(msg);//转为byte
+                            user.Send(sendStr, sendStr.Length, SocketFlags.None);
+                        }
+                    }
+                    catch (SocketException ex)
+                    {
+                        if (ex.ErrorCode == 10054)
+                        {
+                            delete.Add(user);
+                        }
                     }
                 }
-                catch (SocketException ex)
+                foreach (Socket user in delete)
                 {
-                    if (ex.ErrorCode == 10054)
-                    {
-                        delete.Add(user);
-                    }
+                    user.Close();
+                    users.Remove(user);
                 }
-            }
-            foreach (Socket user in delete)
-            {
-                users.Remove(user);
             }
         }
 
@@ -899,6 +927,8 @@ namespace CallerServer
             users.Clear();
             //开启线程以监听
             host = new Thread(new ThreadStart(Host));
+            //后台线程：程序退出时不因监听而留下进程
+            host.IsBackground = true;
             host.Start();
             btnStop.Enabled = true;
             btnStart.Enabled = false;
@@ -941,7 +971,14 @@ namespace CallerServer
             btnStart.Enabled = true;
             tbxNetState.Text = "已停止";
             l.notifyIcon1.Icon = CallerClient.Properties.Resources.logo2;
-            users.Clear();
+            lock (users)
+            {
+                foreach (Socket user in users)
+                {
+                    user.Close();
+                }
+                users.Clear();
+            }
         }
         #endregion
         #region ListView 菜单
