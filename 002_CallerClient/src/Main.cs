@@ -140,9 +140,9 @@ namespace CallerClient
                 if (!(string.IsNullOrEmpty(serviceUrl) || serviceUrl.Trim().ToLower().EndsWith(".asmx")))
                 {
                     if (serviceUrl.Trim().EndsWith("/"))
-                        return serviceUrl + "webapi/caller.asmx";
+                        return serviceUrl.Trim() + "webapi/caller.asmx";
                     else
-                        return serviceUrl + "/webapi/caller.asmx";
+                        return serviceUrl.Trim() + "/webapi/caller.asmx";
                 }
                 return serviceUrl;
             }
@@ -303,6 +303,8 @@ namespace CallerClient
             // Strips the echoed command from the front, then a trailing OK or ERROR; the match is
             // exact, so whitespace after OK stops the strip. Example: at "AT+X" with reply
             // "AT+XabcOK" gives "abc". ReturnOK is left as Wait set it.
+            //超时无回应：返回失败的结果
+            if (resultWc.ReturnValue == null) return resultWc;
             if (resultWc.ReturnValue.StartsWith(at))
             {
                 resultWc.ReturnValue = resultWc.ReturnValue.Substring(at.Length, resultWc.ReturnValue.Length - at.Length);
@@ -354,6 +356,8 @@ namespace CallerClient
                     m_watiThread.Abort();
             }
             catch { }
+            //被中止的线程来不及清空缓冲区：清空，以免下一条命令读到本次回应
+            SMS.Msg = "";
             return waitClass;
         }
     }
