@@ -10,7 +10,7 @@ cd "$top"
 [ -f bin/CallerServer.exe ] || xbuild /nologo /v:quiet CallerServer.csproj
 pids=""
 trap 'kill $pids 2>/dev/null' EXIT INT TERM
-python3 stubs/sqlserver/tds_server.py --port 14330 --db bin/CallerDB.sqlite --schema 002_CallerClient/src/CallerDB.sql &
+python3 stubs/sqlserver/tds_server.py --port 14330 --db bin/CallerDB.sqlite --schema CallerClient/CallerDB.sql &
 pids="$pids $!"
 MONO_PATH="$top/bin" mono bin/webhost.exe 8202 stubs/webservice >bin/webhost.log 2>&1 &
 pids="$pids $!"

@@ -45,7 +45,7 @@ public class StandIns
             exiting.WaitOne();
         };
         File.Delete(App + "CallerDB.sqlite");
-        Run("python3", "stubs/sqlserver/tds_server.py --port 14331 --db " + App + "CallerDB.sqlite --schema 002_CallerClient/src/CallerDB.sql", null);
+        Run("python3", "stubs/sqlserver/tds_server.py --port 14331 --db " + App + "CallerDB.sqlite --schema CallerClient/CallerDB.sql", null);
         Run("cp", "-r stubs/webservice " + Web, null).WaitForExit();
         Run("mono", Root + "/bin/webhost.exe 8203 " + Web, Root + "/bin");
         Pump(() => Listening(14331) && Listening(8203), 30);
