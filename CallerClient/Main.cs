@@ -346,14 +346,14 @@ namespace CallerClient
             WaitClass waitClass = new WaitClass();
             // The poll runs on a worker thread that is joined for at most timeOut seconds and then
             // aborted. On timeout the result keeps ReturnOK false and ReturnValue null.
-            Thread m_watiThread = new Thread(new ThreadStart(waitClass.Wait));
-            m_watiThread.Start();
+            Thread waitThread = new Thread(new ThreadStart(waitClass.Wait));
+            waitThread.Start();
 
-            m_watiThread.Join(timeOut * 1000);
+            waitThread.Join(timeOut * 1000);
             try
             {
-                if (m_watiThread != null)
-                    m_watiThread.Abort();
+                if (waitThread != null)
+                    waitThread.Abort();
             }
             catch { }
             //被中止的线程来不及清空缓冲区：清空，以免下一条命令读到本次回应

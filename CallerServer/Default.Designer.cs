@@ -999,8 +999,8 @@ namespace CallerServer
             this.Text = "云帆来电显示系统(服务器) for YF4";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Default_FormClosing);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Default_FormClosed);
-            this.Load += new System.EventHandler(this.Form1_Load);
-            this.SizeChanged += new System.EventHandler(this.SMSForm_SizeChanged);
+            this.Load += new System.EventHandler(this.Default_Load);
+            this.SizeChanged += new System.EventHandler(this.Default_SizeChanged);
             this.tabPage2.ResumeLayout(false);
             this.groupBox6.ResumeLayout(false);
             this.groupBox6.PerformLayout();

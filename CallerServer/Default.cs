@@ -15,8 +15,6 @@ using System.Threading;
 using Microsoft.Win32;
 using CallerServer.CallerAPI;
 using CallerClient;
-using IDb = CallerClient.DbFactory;
-using db = CallerClient.DataAccess;
 
 namespace CallerServer
 {
@@ -39,7 +37,7 @@ namespace CallerServer
         private string TelNumber = "";
         private Socket socket;
 
-        private Login l = new Login();
+        private Login login = new Login();
         private string lastNumber = "";
         private DateTime lastTelTime = DateTime.MinValue;
         private Dictionary<int, string> channelNames = new Dictionary<int, string>();
@@ -59,18 +57,18 @@ namespace CallerServer
         {
             if (ConfigurationManager.AppSettings["DatabaseType"] == "Access")
             {
-                IDb.DBType = DatabaseType.Access;
+                DbFactory.DBType = DatabaseType.Access;
             }
             else
             {
-                IDb.DBType = DatabaseType.SqlServer;
+                DbFactory.DBType = DatabaseType.SqlServer;
             }
             InitializeComponent();
-            l.notifyIcon1.MouseDoubleClick += new MouseEventHandler(notifyIcon1_MouseDoubleClick);
+            login.notifyIcon1.MouseDoubleClick += new MouseEventHandler(notifyIcon1_MouseDoubleClick);
             //不检查跨线程安全警告
             Control.CheckForIllegalCrossThreadCalls = false;
-            l.Owner = this;
-            if (l.ShowDialog() != DialogResult.OK)
+            login.Owner = this;
+            if (login.ShowDialog() != DialogResult.OK)
             {
                 Environment.Exit(0);
             }
@@ -101,7 +99,7 @@ namespace CallerServer
         public void Bind(int type, string Date)
         {
             listView1.Items.Clear();
-            DataTable dt = db.GetCallLog(type, Date);
+            DataTable dt = DataAccess.GetCallLog(type, Date);
             foreach (DataRow dr in dt.Rows)
             {
                 ListViewItem lvi = new ListViewItem();
@@ -151,7 +149,7 @@ namespace CallerServer
                         if (num.Code.Length >= 7)
                         {
                             string h = num.Code.Substring(0, 7);
-                            DataTable dt = db.GetMobileCode(h);
+                            DataTable dt = DataAccess.GetMobileCode(h);
                             if (dt.Rows.Count > 0)
                             {
                                 source = string.Format("{0}",
@@ -185,7 +183,7 @@ namespace CallerServer
                             {
                                 pre = int.Parse(num.Code.Substring(0, 4));
                             }
-                            DataTable dt = db.GetTelCode(pre);
+                            DataTable dt = DataAccess.GetTelCode(pre);
                             if (dt.Rows.Count > 0)
                             {
                                 source = string.Format("{0} - {1} 区号：0{2}",
@@ -216,7 +214,7 @@ namespace CallerServer
            
 
             //气泡提示框
-            l.notifyIcon1.ShowBalloonTip(5000, "来电提醒：", sTips, ToolTipIcon.Info);
+            login.notifyIcon1.ShowBalloonTip(5000, "来电提醒：", sTips, ToolTipIcon.Info);
             Send("from:" + EncodeBase64("utf-8", labSource.Text) + "$");
             if (cbxToShow.Checked)
                 ShowForm(this);
@@ -342,9 +340,9 @@ namespace CallerServer
                 Send(string.Format("name:{0};msg:{1}$", EncodeBase64("utf-8", "new"), EncodeBase64("utf-8", sTips)));
             }
             //气泡提示框
-            l.notifyIcon1.ShowBalloonTip(30000, "来电提醒：", sTips, ToolTipIcon.Info);
+            login.notifyIcon1.ShowBalloonTip(30000, "来电提醒：", sTips, ToolTipIcon.Info);
             //保存来电记录
-            db.InsertCallLogTran(TelNumber, labSource.Text, labDateAndTime.Text, 0, ClientName + (Contact == "" ? "" : ("-" + Contact)));
+            DataAccess.InsertCallLogTran(TelNumber, labSource.Text, labDateAndTime.Text, 0, ClientName + (Contact == "" ? "" : ("-" + Contact)));
             Bind();
         }
         #endregion
@@ -478,7 +476,7 @@ namespace CallerServer
 
         #region 窗体消息处理
         //窗体载入
-        private void Form1_Load(object sender, EventArgs e)
+        private void Default_Load(object sender, EventArgs e)
         {
             labUserType.Text = "";
             tbxClientID.Text = "";
@@ -620,7 +618,7 @@ namespace CallerServer
         }
 
         //最小化后最小化到托盘
-        private void SMSForm_SizeChanged(object sender, EventArgs e)
+        private void Default_SizeChanged(object sender, EventArgs e)
         {
             if (this.WindowState == FormWindowState.Minimized)
             {
@@ -762,7 +760,7 @@ namespace CallerServer
                 return;
             }
             ListViewItem lvi = listView1.SelectedItems[0];
-            DataTable dt = db.GetCallLog((int)lvi.Tag);
+            DataTable dt = DataAccess.GetCallLog((int)lvi.Tag);
             if (dt.Rows.Count > 0)
             {
 
@@ -814,7 +812,7 @@ namespace CallerServer
             if (MessageBox.Show("执行此操作将清除所有记录。",
                         "", MessageBoxButtons.OKCancel) == DialogResult.OK)
             {
-                db.ClearData();
+                DataAccess.ClearData();
                 Bind();
             }
         }
@@ -933,7 +931,7 @@ namespace CallerServer
             btnStop.Enabled = true;
             btnStart.Enabled = false;
             tbxNetState.Text = "运行中";
-            l.notifyIcon1.Icon = CallerClient.Properties.Resources.logo;
+            login.notifyIcon1.Icon = CallerClient.Properties.Resources.logo;
             //使线程能运行
             btnStopState = false;
 
@@ -970,7 +968,7 @@ namespace CallerServer
             btnStop.Enabled = false;
             btnStart.Enabled = true;
             tbxNetState.Text = "已停止";
-            l.notifyIcon1.Icon = CallerClient.Properties.Resources.logo2;
+            login.notifyIcon1.Icon = CallerClient.Properties.Resources.logo2;
             lock (users)
             {
                 foreach (Socket user in users)
@@ -1278,32 +1276,31 @@ namespace CallerServer
 
         private void ProcessEvent(short uChannelID, int lEventType, int lEventHandle, int lResult, int lParam, Byte[] szDataBuffer)
         {
-            Byte[] m_szDataBuffer = szDataBuffer;
-            string m_strLog = ""; //显示的字符
+            string strLog = ""; //显示的字符
 
             switch (lEventType)
             {
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_HOOK_OFF:
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：电话机摘机";
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：电话机摘机";
                     if (Config.RecSound)
                         RecStart(TelNumber, uChannelID);
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_HOOK_ON:
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：电话机挂机";
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：电话机挂机";
                     if (Config.RecSound)
                         RecClose(uChannelID);
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_RING://摘机电话响时，不触发电话机函数，而是触发来电函数
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：来电响铃";
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：来电响铃";
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_CALLERID:/* 产生一个呼叫 */
-                    string strNumber = FromASCIIByteArray(m_szDataBuffer);
+                    string strNumber = FromASCIIByteArray(szDataBuffer);
                     if (!string.IsNullOrEmpty(strNumber))
                         strNumber = strNumber.Replace("\0", "");
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：接收到来电号码 " + strNumber;
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：接收到来电号码 " + strNumber;
                     if (!channelNames.ContainsKey(uChannelID))
                     {
                         c_channelName = "通道" + (uChannelID + 1).ToString();
@@ -1325,44 +1322,44 @@ namespace CallerServer
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_RING_STOP: /* 停止呼叫 */
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：停止呼入，产生一个未接电话 ";
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：停止呼入，产生一个未接电话 ";
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_KEYPADDIGIT://按键码
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：接收到按键 " + FromASCIIByteArray(m_szDataBuffer);
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：接收到按键 " + FromASCIIByteArray(szDataBuffer);
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_EXTENSION_ONHOOK:
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：远程挂机 ";
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：远程挂机 ";
                     if (Config.RecSound)
                         RecClose(uChannelID);
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_BUSYTONE://忙音检测
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：接收到忙音,线路已经断开 ";
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：接收到忙音,线路已经断开 ";
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_MESSAGE:/*状态检测 */
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：检测状态";
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：检测状态";
                     MessageBox.Show(lResult.ToString());
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_DIALTONE://检测到拨号音
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：检测到拨号音 ";
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：检测到拨号音 ";
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_NEW_DIALSTRING://电话机拨号
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：电话机拨号 " + FromASCIIByteArray(m_szDataBuffer);
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：电话机拨号 " + FromASCIIByteArray(szDataBuffer);
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_CALLPROGRESS://拨号后检测到回铃音
-                    m_strLog = "通道" + (uChannelID + 1).ToString() + "：拨号后接收到回铃音 ";
+                    strLog = "通道" + (uChannelID + 1).ToString() + "：拨号后接收到回铃音 ";
                     break;
 
                 case (int)BriSDKLib.BRI_Event.BRI_EVENT_TYPE_RECONNECT://在设备检查管理线程看到设备被移除且重新接入
                     if (lResult == (int)BriSDKLib.BRI_ERROR_CODE.BRI_ERR_DEVICE)
                     {
-                        m_strLog = "通道" + (uChannelID + 1).ToString() + "：设备可能被移除 ";
+                        strLog = "通道" + (uChannelID + 1).ToString() + "：设备可能被移除 ";
                     }
                     Restart = true;
                     break;
@@ -1390,9 +1387,9 @@ namespace CallerServer
                     break;
             }
 
-            if (m_strLog.Length > 0)
+            if (strLog.Length > 0)
             {
-                AppendStatus(m_strLog);
+                AppendStatus(strLog);
             }
         }
 

@@ -477,7 +477,7 @@ public class JobTests
         Assert.IsFalse(d.Visible);
         Assert.IsFalse(d.IsDisposed);
         Assert.IsFalse(d.ShowInTaskbar);
-        NotifyIcon tray = ((Login)Ui.Field(d, "l")).notifyIcon1;
+        NotifyIcon tray = ((Login)Ui.Field(d, "login")).notifyIcon1;
         Assert.IsTrue(tray.Visible);
         typeof(NotifyIcon).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
             .Invoke(tray, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0) });
