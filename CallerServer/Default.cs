@@ -650,10 +650,10 @@ namespace CallerServer
             {
                 Run = LocalMachine.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
             }
-            if (Run.GetValue(string.Format("CallerServer")) == null)
+            if (Run.GetValue("CallerServer") == null)
             {
                 string value = string.Format("\"{0}\\CallerServer.exe\" -r", Application.StartupPath);
-                Run.SetValue(string.Format("CallerServer"), value);
+                Run.SetValue("CallerServer", value);
             }
             Run.Close();
             LocalMachine.Close();
@@ -669,9 +669,9 @@ namespace CallerServer
             {
                 Run = LocalMachine.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
             }
-            if (Run.GetValue(string.Format("CallerServer")) != null)
+            if (Run.GetValue("CallerServer") != null)
             {
-                Run.DeleteValue(string.Format("CallerServer"), false);
+                Run.DeleteValue("CallerServer", false);
             }
             Run.Close();
             LocalMachine.Close();
@@ -688,7 +688,7 @@ namespace CallerServer
             {
                 Run = LocalMachine.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run");
             }
-            if (Run.GetValue(string.Format("CallerServer")) == null)
+            if (Run.GetValue("CallerServer") == null)
             {
                 IsRun = false;
             }
@@ -886,7 +886,7 @@ namespace CallerServer
                     }
                     catch (SocketException ex)
                     {
-                        if (ex.ErrorCode == 10054)
+                        if (ex.SocketErrorCode == SocketError.ConnectionReset)
                         {
                             delete.Add(user);
                         }
@@ -1150,10 +1150,10 @@ namespace CallerServer
                 // 回音消除和AGC控制 都不开
                 CombinedBitMask = 0x00;
             }
-            m_tagpstnData[(int)ChannelID].lRecFileHandle =
+            m_tagpstnData[ChannelID].lRecFileHandle =
                 BriSDKLib.QNV_RecordFile((Int16)ChannelID, (uint)BriSDKLib.BRI_RECORD_COMMAND.BRI_RECORD_COMMAND_START,
                 uFormatTag, CombinedBitMask, csTempRecFileName);
-            if (m_tagpstnData[(int)ChannelID].lRecFileHandle <= 0)
+            if (m_tagpstnData[ChannelID].lRecFileHandle <= 0)
             {
                 AppendStatus("文件录音失败:" + csTempRecFileName);
                 return;
@@ -1161,18 +1161,18 @@ namespace CallerServer
             else
             {
                 AppendStatus("开始文件录音:" + csTempRecFileName);
-                AppendStatus("录音ID:" + m_tagpstnData[(int)ChannelID].lRecFileHandle);
+                AppendStatus("录音ID:" + m_tagpstnData[ChannelID].lRecFileHandle);
             }
         }
 
         private void RecClose(int ChannelID)
         {
-            if (m_tagpstnData[(int)ChannelID].lRecFileHandle > 0)
+            if (m_tagpstnData[ChannelID].lRecFileHandle > 0)
             {
-                AppendStatus("停止文件录音 ID:" + m_tagpstnData[(int)ChannelID].lRecFileHandle);
+                AppendStatus("停止文件录音 ID:" + m_tagpstnData[ChannelID].lRecFileHandle);
                 long ret = BriSDKLib.QNV_RecordFile((Int16)ChannelID, (uint)(BriSDKLib.BRI_RECORD_COMMAND.BRI_RECORD_COMMAND_STOP),
-                    m_tagpstnData[(int)ChannelID].lRecFileHandle, 0, "");
-                m_tagpstnData[(int)ChannelID].lRecFileHandle = 0;
+                    m_tagpstnData[ChannelID].lRecFileHandle, 0, "");
+                m_tagpstnData[ChannelID].lRecFileHandle = 0;
                 AppendStatus("停止文件录音 Ret:" + ret);
             }
         }
