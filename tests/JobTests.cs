@@ -1,5 +1,5 @@
 /*
- * One test a job (J1..J16 of the program), each through the program's own forms as a user drives
+ * One test a job of the program, each through the program's own forms as a user drives
  * them, then the rules the jobs rest on. The stand-ins are started by StandIns (Harness.cs).
  */
 using System;
@@ -71,7 +71,7 @@ public class JobTests
     }
 
     [Test]
-    public void J01_MainShowsLoginThenMainWindowWithTabsIconAndLines()
+    public void MainShowsLoginThenMainWindowWithTabsIconAndLines()
     {
         Ui.Watch(2, "");
         Ui.LoginAs = new string[] { "", "123456", null };
@@ -97,7 +97,7 @@ public class JobTests
     }
 
     [Test]
-    public void J01_AutorunSwitchStartsMinimizedToTheTray()
+    public void AutorunSwitchStartsMinimizedToTheTray()
     {
         Ui.Watch(2, "");
         bool shown = true, inTaskbar = true;
@@ -122,7 +122,7 @@ public class JobTests
     }
 
     [Test]
-    public void J02_LoginRightWrongAndNoService()
+    public void LoginRightWrongAndNoService()
     {
         Ui.Watch(2, "");
         Ui.Exit(Ui.Start());
@@ -146,7 +146,7 @@ public class JobTests
     }
 
     [Test]
-    public void J03_LinesAreListedAndAMissingDeviceIsReported()
+    public void LinesAreListedAndAMissingDeviceIsReported()
     {
         Ui.Watch(3, "0$前台|2$后门");
         Default d = Ui.Start();
@@ -163,7 +163,7 @@ public class JobTests
     }
 
     [Test]
-    public void J04_IncomingCallsShowLocationClientAndAreLogged()
+    public void IncomingCallsShowLocationClientAndAreLogged()
     {
         Ui.Watch(2, "1$后门");
         Default d = Ui.Start();
@@ -210,7 +210,7 @@ public class JobTests
     }
 
     [Test]
-    public void J04_NumbersTakeTheirBranchOfGetTel()
+    public void NumbersTakeTheirBranchOfGetTel()
     {
         Ui.Watch(2, "");
         Default d = Ui.Start();
@@ -233,7 +233,7 @@ public class JobTests
     }
 
     [Test]
-    public void J05_LookupOfAnEmptyBoxDoesNothing()
+    public void LookupOfAnEmptyBoxDoesNothing()
     {
         Ui.Watch(2, "");
         Default d = Ui.Start();
@@ -250,7 +250,7 @@ public class JobTests
     }
 
     [Test]
-    public void J06_NetworkClientsGetEachCallAndTheListenerStopsAndStarts()
+    public void NetworkClientsGetEachCallAndTheListenerStopsAndStarts()
     {
         Ui.Watch(2, "");
         Default d = Ui.Start();
@@ -319,7 +319,7 @@ public class JobTests
     }
 
     [Test]
-    public void J07_HistoryByDayAndMonthClearAndCallsFromOneNumber()
+    public void HistoryByDayAndMonthClearAndCallsFromOneNumber()
     {
         Ui.Watch(2, "");
         Default d = Ui.Start();
@@ -368,7 +368,7 @@ public class JobTests
     }
 
     [Test]
-    public void J08_RecordingFromHookOffToHookOnOrRemoteHangUp()
+    public void RecordingFromHookOffToHookOnOrRemoteHangUp()
     {
         Ui.Watch(2, "");
         Ui.SetSetting("RecSound", "1");
@@ -397,7 +397,7 @@ public class JobTests
     }
 
     [Test]
-    public void J09_RenamedLineIsSavedAndUsed()
+    public void RenamedLineIsSavedAndUsed()
     {
         Ui.Watch(2, "");
         Default d = Ui.Start();
@@ -410,7 +410,7 @@ public class JobTests
     }
 
     [Test]
-    public void J10_DeviceEventsGoToStatusAndLogFile()
+    public void DeviceEventsGoToStatusAndLogFile()
     {
         Ui.Watch(2, "");
         Default d = Ui.Start();
@@ -423,7 +423,7 @@ public class JobTests
     }
 
     [Test]
-    public void J11_SystemCloseSavesSettingsAndTheNextStartRestoresThem()
+    public void SystemCloseSavesSettingsAndTheNextStartRestoresThem()
     {
         Ui.Watch(2, "");
         Default d = Ui.Start();
@@ -456,7 +456,7 @@ public class JobTests
     }
 
     [Test]
-    public void J12_AutorunAddsAndRemovesTheRunValue()
+    public void AutorunAddsAndRemovesTheRunValue()
     {
         Ui.Watch(2, "");
         Default d = Ui.Start();
@@ -468,7 +468,7 @@ public class JobTests
     }
 
     [Test]
-    public void J13_ClosingOrMinimizingHidesToTheTrayAndDoubleClickRestores()
+    public void ClosingOrMinimizingHidesToTheTrayAndDoubleClickRestores()
     {
         Ui.Watch(2, "");
         Default d = Ui.Start();
@@ -488,7 +488,7 @@ public class JobTests
     }
 
     [Test]
-    public void J14_FirewallPortIsOpenedOrTheFailureShown()
+    public void FirewallPortIsOpenedOrTheFailureShown()
     {
         string ports = StandIns.App + "firewall-ports.txt";
         File.Delete(ports);
@@ -507,7 +507,7 @@ public class JobTests
     }
 
     [Test]
-    public void J15_UpdateSaysTheVersionIsCurrentWhenNoneIsNewer()
+    public void UpdateSaysTheVersionIsCurrentWhenNoneIsNewer()
     {
         Ui.Watch(2, "");
         Default d = Ui.Start();
@@ -524,7 +524,7 @@ public class JobTests
     }
 
     [Test]
-    public void J16_ReconnectReopensTheDevice()
+    public void ReconnectReopensTheDevice()
     {
         Ui.Watch(2, "");
         Default d = Ui.Start();

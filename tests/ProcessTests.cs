@@ -53,7 +53,7 @@ public class ProcessTests
     }
 
     [Test]
-    public void J01_CancelAtTheLoginEndsTheProgram()
+    public void CancelAtTheLoginEndsTheProgram()
     {
         Process p = Program(StandIns.App);
         WaitForWindow("登录");
@@ -63,7 +63,7 @@ public class ProcessTests
     }
 
     [Test]
-    public void J01_ASecondStartLeavesTheFirstRunning()
+    public void ASecondStartLeavesTheFirstRunning()
     {
         Process first = Program(StandIns.App);
         try
@@ -83,7 +83,7 @@ public class ProcessTests
     }
 
     [Test]
-    public void J15_UpdateInstallsANewerVersionAndRestarts()
+    public void UpdateInstallsANewerVersionAndRestarts()
     {
         string dir = Path.Combine(Path.GetTempPath(), "update-" + Guid.NewGuid().ToString("N")) + "/";
         Directory.CreateDirectory(dir);
